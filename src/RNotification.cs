@@ -1,0 +1,45 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Single reusable notification line. The panel is shown whenever the text is non-empty.
+/// </summary>
+public class RNotification : MonoBehaviour {
+    public RFadeCanvas FadeCanvas;
+    public Text Notification;
+    public float NotifyTime = 2f;
+
+    // Use this for initialization
+    void Start () {
+        Notification.text = string.Empty;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if (Notification.text == string.Empty)
+        {
+            FadeCanvas.Fade = true;
+        }
+        else
+        {
+            FadeCanvas.Fade = false;
+        }
+
+    }
+
+    public void SendNotification(string notification)
+    {
+        Notification.text = notification;
+        // Each call starts its own timer, so an earlier timer can clear a newer message before its
+        // full NotifyTime.
+        StartCoroutine(NotifyReset());
+    }
+    
+    IEnumerator NotifyReset()
+    {
+        yield return new WaitForSeconds(NotifyTime);
+        Notification.text = string.Empty;
+    }
+}
