@@ -164,9 +164,8 @@ public class RCheats : MonoBehaviour
                 callNames.text = "Cheat Processing..";
                 yield return new WaitForSeconds(3);
                 Notify.SendNotification("Cheat Deactivated:                    Fast Run.");
-                // Turning Fast Run off sets running speed to 0 rather than subtracting
-                // RunSpeedIncrease.
-                ControllerPlayer.freeSpeed.runningSpeed = 0;
+                // Turning Fast Run off takes back what turning it on added.
+                ControllerPlayer.freeSpeed.runningSpeed -= RunSpeedIncrease;
                 OnFastMode = false;
             }
             else

@@ -58,9 +58,9 @@ public class RSkinSelector : MonoBehaviour {
         PlayerPrefs.SetFloat(FKey, 1f);
 
         CurrentLength--;
-        // Stepping back to 1 also wraps to the last entry. Example: with 5 skins, going back from
-        // 2 lands on 4.
-        if (CurrentLength <= 1)
+        // Stepping back below 1 wraps to the last entry. Example: with 5 skins, going back from
+        // 1 lands on 4.
+        if (CurrentLength < 1)
         {
             CurrentLength = Skins.Length - 1;
         }
@@ -96,7 +96,7 @@ public class RSkinSelector : MonoBehaviour {
 
         FaceLength--;
 
-        if (FaceLength <= 1)
+        if (FaceLength < 1)
         {
             FaceLength = Faces.Length - 1;
         }
