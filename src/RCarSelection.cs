@@ -44,6 +44,7 @@ public class RCarSelection : MonoBehaviour
         PlayerPrefs.SetInt("Cars", CurrentCar);
         DisableAllCar();
         Cars[CurrentCar].SetActive(true);
+        CurrentRCar = Cars[CurrentCar];
     }
     public void Previous()
     {
@@ -56,6 +57,7 @@ public class RCarSelection : MonoBehaviour
         PlayerPrefs.SetInt("Cars", CurrentCar);
         DisableAllCar();
         Cars[CurrentCar].SetActive(true);
+        CurrentRCar = Cars[CurrentCar];
     }
     public void DisableAllCar()
     {
