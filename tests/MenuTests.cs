@@ -116,6 +116,7 @@ public class MenuTests : Scene
         Application.quitting += () => quit = true;
         menu.Quit();
         Assert.True(quit);
+        Directory.Delete(folder, true);
     }
 
     static RCarSelection Selection()
