@@ -37,11 +37,15 @@ public class CarTests : Scene
     {
         var scene = new CarScene();
         scene.Enter();
+        scene.Controller.GroundCheck.gameObject.SendMessage("OnTriggerEnter", null);
         if (grounded)
         {
-            scene.Controller.GroundCheck.gameObject.SendMessage("OnTriggerEnter", null);
             scene.Controller.wheelRR.rpm = 100f;
             Step();
+        }
+        else
+        {
+            scene.Controller.GroundCheck.gameObject.SendMessage("OnTriggerExit", null);
         }
         scene.Press("Exit");
         Run(1f);
@@ -161,6 +165,7 @@ public class CarTests : Scene
         tire.carControll = car;
         tire.Wheel = new GameObject("Rim");
         tire.SkidTrailPrefab = new GameObject("Skid Trail").transform;
+        tire.SkidTrailPrefab.gameObject.SetActive(false);
         car.wheelFR.isGrounded = true;
         car.wheelFR.groundHit.point = car.wheelFR.transform.position - Vector3.up * 0.6f;
         car.wheelFR.rpm = 120f;

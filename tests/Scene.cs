@@ -111,6 +111,7 @@ public abstract class Scene
         controller.BreakeLights = new GameObject("Brake Lights");
         controller.BreakeLights2 = new GameObject("Brake Lights 2");
         controller.HeadLights = new GameObject("Head Lights");
+        controller.HeadLights.SetActive(false);
         return controller;
     }
 }
