@@ -11,8 +11,8 @@ namespace Invector.vCharacterController
         public float currentHealth = 100f;
         public float maxStamina = 100f;
         public float currentStamina = 100f;
-        public float jumpStamina = 30f;
-        public float rollStamina = 25f;
+        public int jumpStamina = 30;
+        public int rollStamina = 25;
         public float extraGravity = -10f;
         public vMovementSpeed freeSpeed = new vMovementSpeed();
         public bool isJumping;
@@ -23,14 +23,14 @@ namespace Invector.vCharacterController
             isJumping = true;
             if (consumeStamina)
             {
-                currentStamina = Mathf.Clamp(currentStamina - jumpStamina, 0f, maxStamina);
+                ChangeStamina(-jumpStamina);
             }
         }
 
         public void Roll()
         {
             isRolling = true;
-            currentStamina = Mathf.Clamp(currentStamina - rollStamina, 0f, maxStamina);
+            ChangeStamina(-rollStamina);
         }
 
         // Health and stamina change by the value and stay within 0 and their maximum.

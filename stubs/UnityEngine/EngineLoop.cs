@@ -71,7 +71,10 @@ namespace UnityEngine
                     {
                         gameObject.MarkDestroyed();
                     }
-                    destroy.target.destroyed = true;
+                    else
+                    {
+                        destroy.target.destroyed = true;
+                    }
                 }
             }
         }
