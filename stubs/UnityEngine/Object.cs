@@ -32,23 +32,26 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            GameObject source = Holder(original);
             GameObject copy = source.Copy(null);
             if (original is GameObject)
             {
                 return copy as T;
             }
-            return copy.components[source.components.IndexOf((Component)(Object)original)] as T;
+            return copy.components[source.components.IndexOf(original as Component)] as T;
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform transform = (copy as GameObject ?? ((Component)(Object)copy).gameObject).transform;
+            Transform transform = Holder(copy).transform;
             transform.position = position;
             transform.rotation = rotation;
             return copy;
         }
+
+        // The GameObject itself, or the one a component is on.
+        static GameObject Holder(Object obj) => obj as GameObject ?? ((Component)obj).gameObject;
 
         /// <summary>
         /// Destroys the object at the end of the step that is t seconds of scaled time away.
