@@ -237,8 +237,8 @@ public class RCheats : MonoBehaviour
         Contact.Fade = false;
         CancelInvoke("EndCall");
         CancelInvoke("CheckCheat");
-        StopCoroutine(EndCall());
-        StopCoroutine(CheckCheat());
+        StopAllCoroutines();
+        Phone._anim.SetBool("Call", false);
         dialString = string.Empty;
         dialIndex = 0;
         headerDial.text = dialString;

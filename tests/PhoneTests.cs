@@ -108,11 +108,16 @@ public class PhoneTests : Scene
     }
 
     [Fact]
-    public void MaxHealthCheatHealsAfterTheCallAndTheCallEnds()
+    public void MaxHealthCheatHealsAfterTheCallAndTheCallEndsUnlessForceEnded()
     {
         player.Controller.currentHealth = 30f;
         phone.TakePhone(true);
         Step();
+        Call("222", 1f);
+        cheats.ForceEndCall();
+        Assert.False(phone._anim.GetBool("Call"));
+        Run(3f);
+        Assert.Equal((30f, "Cheat Processing.."), (player.Controller.currentHealth, cheats.callNames.text));
         Call("222", 0f);
         Assert.Equal("222", cheats.headerCall.text);
         Assert.Equal("Cheat Processing..", cheats.callNames.text);

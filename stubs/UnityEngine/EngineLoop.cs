@@ -115,9 +115,9 @@ namespace UnityEngine
             return coroutine;
         }
 
-        internal static void StopCoroutine(IEnumerator routine)
+        internal static void StopCoroutines(Predicate<Coroutine> which)
         {
-            coroutines.RemoveAll(coroutine => coroutine.routine == routine);
+            coroutines.RemoveAll(which);
         }
 
         // Runs the routine to its next yield: null resumes next step, WaitForSeconds after that

@@ -231,7 +231,15 @@ namespace UnityEngine
         /// </summary>
         public void StopCoroutine(IEnumerator routine)
         {
-            EngineLoop.StopCoroutine(routine);
+            EngineLoop.StopCoroutines(coroutine => coroutine.routine == routine);
+        }
+
+        /// <summary>
+        /// Stops every coroutine that this behaviour started.
+        /// </summary>
+        public void StopAllCoroutines()
+        {
+            EngineLoop.StopCoroutines(coroutine => coroutine.owner == this);
         }
 
         /// <summary>
