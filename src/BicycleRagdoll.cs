@@ -16,8 +16,11 @@ public class BicycleRagdoll : MonoBehaviour {
 		// Drag of exactly 0.1 marks the crash; any other value restores the rider and hides the
 		// ragdoll.
 		if(Bicycle.drag == 0.1f){
-			Player.SetActive(false);
-			StartCoroutine (Up());
+			// The swap starts once, while the rider is still shown, so the ragdoll then falls freely.
+			if(Player.activeSelf){
+				Player.SetActive(false);
+				StartCoroutine (Up());
+			}
 		}else{
 			Player.SetActive(true);
 			PlayerRagdoll.SetActive(false);

@@ -134,6 +134,9 @@ public class WorldTests : Scene
         Assert.Equal((false, true), (crash.Player.activeSelf, crash.PlayerRagdoll.activeSelf));
         Assert.Equal(new Vector3(3f, 1f, 2f), crash.PlayerRagdoll.transform.position);
         Assert.Equal(45f, crash.PlayerRagdoll.transform.eulerAngles.y, 3);
+        crash.PlayerRagdoll.transform.position = Vector3.zero;
+        Step();
+        Assert.Equal(Vector3.zero, crash.PlayerRagdoll.transform.position);
 
         crash.Bicycle.drag = 0f;
         Step();
