@@ -116,9 +116,9 @@ public class RCar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Builds a rotation from the raw y component only; it is applied on exit to stand the
-        // player upright instead of keeping the seat's tilt.
-        PlayerRotxz = new Quaternion(0, player.transform.rotation.y, 0, 0);
+        // Keeps only the player's heading; it is applied on exit to stand the player upright
+        // instead of keeping the seat's tilt.
+        PlayerRotxz = Quaternion.Euler(0, player.transform.eulerAngles.y, 0);
         // An rpm of 1 or less counts as stopped, which decides between a door exit and a ragdoll
         // dive.
         if (carControll.rpm <= 1)
@@ -155,6 +155,8 @@ public class RCar : MonoBehaviour
             {
                 StartCoroutine(ExitRagdoll());
             }
+            // The exit is requested once: holding Exit does not start it again every frame.
+            Driving = false;
         }
         GetNearDoor = new Vector3(NearDoor.position.x, player.transform.position.y, NearDoor.position.z);
         // While approaching, physics, input and ragdoll bones are switched off so the controller
@@ -305,7 +307,7 @@ public class RCar : MonoBehaviour
     {
         player.transform.SetParent(SitPosition);
         player.transform.localPosition = Vector3.zero;
-        player.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        player.transform.localRotation = Quaternion.identity;
         yield return new WaitForSeconds(0.5f);
         Driving = true;
         playerCamera.enabled = false;
@@ -413,7 +415,7 @@ public class RCar : MonoBehaviour
         }
         Driving = false;
         player.transform.position = RagdollExitPlace.transform.position;
-        player.transform.rotation = new Quaternion(0, 0, 0, 0);
+        player.transform.rotation = Quaternion.identity;
         playerRagdoll.ActivateRagdoll();
         _anim.Play("CarDive");
         ExitCar = false;

@@ -29,8 +29,10 @@ public class RTriggerCheck : MonoBehaviour {
          if (col.CompareTag(Tag))
         {
             Triggered = false;
-            // Button is used here even when UseButton is false, so it must be assigned.
-            Button.Fade = true;
+            if (UseButton)
+            {
+                Button.Fade = true;
+            }
         }
         
     }

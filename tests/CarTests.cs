@@ -11,6 +11,7 @@ public class CarTests : Scene
     public void EnterWalksInAndHandsOverThenStoppedOnTheGroundExitsByTheDoor()
     {
         var scene = new CarScene();
+        scene.Car.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
         scene.Enter();
         Assert.True(scene.Manager.Driving);
         Assert.Same(scene.Manager.SitPosition, scene.Player.transform.parent);
@@ -28,6 +29,8 @@ public class CarTests : Scene
         Assert.True(scene.Player.Controller.enabled);
         Assert.False(scene.Controller.enabled);
         Assert.False(scene.Player.GetComponent<vRagdoll>().inRagdoll);
+        Assert.Equal(90f, scene.Player.transform.eulerAngles.y, 3);
+        Add<RTriggerCheck>().gameObject.SendMessage("OnTriggerExit", Add<Collider>());
     }
 
     [Theory]
@@ -48,10 +51,13 @@ public class CarTests : Scene
             scene.Controller.GroundCheck.gameObject.SendMessage("OnTriggerExit", null);
         }
         scene.Press("Exit");
-        Run(1f);
+        Run(0.4f);
+        Assert.Equal(scene.Manager.RagdollExitPlace.position, scene.Player.transform.position);
+        scene.Player.transform.position = Vector3.zero;
+        Run(0.4f);
         Assert.True(scene.Player.GetComponent<vRagdoll>().inRagdoll);
         Assert.True(Playing(scene.Player, "CarDive"));
-        Assert.Equal(scene.Manager.RagdollExitPlace.position, scene.Player.transform.position);
+        Assert.Equal(Vector3.zero, scene.Player.transform.position);
         Assert.False(scene.Manager.Driving);
         Assert.True(scene.Player.Controller.enabled);
     }

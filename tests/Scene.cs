@@ -202,7 +202,7 @@ public class CarScene
     public void Press(string button)
     {
         Input.SetButton(button, true);
-        Step();
+        Run(0.2f);
         Input.SetButton(button, false);
     }
 
