@@ -73,11 +73,12 @@ public class RCheats : MonoBehaviour
             BackButton.SetActive(false);
             BackspaceButton.SetActive(true);
         }
-        // While SkyFall is on, touching ground spawns the InstantDie object at the player.
+        // While SkyFall is on, the first ground contact spawns the InstantDie object at the player.
         if (OnSkyFall == true && GroundCheck.Detected)
         {
             InstantDie.SetActive(true);
             InstantDie.transform.position = ControllerPlayer.transform.position;
+            OnSkyFall = false;
         }
     }
     public void Call()

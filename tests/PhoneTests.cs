@@ -206,5 +206,8 @@ public class PhoneTests : Scene
         Step();
         Assert.True(cheats.InstantDie.activeSelf);
         Assert.Equal(new Vector3(2f, 0f, 3f), cheats.InstantDie.transform.position);
+        cheats.InstantDie.SetActive(false);
+        Step();
+        Assert.False(cheats.InstantDie.activeSelf);
     }
 }
