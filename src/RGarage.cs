@@ -16,7 +16,7 @@ public class RGarage : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        if (Message1 != null && Notify != null)
+        if (!string.IsNullOrEmpty(Message1) && Notify != null)
         {
             StartCoroutine(Mes());
         }

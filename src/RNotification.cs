@@ -32,8 +32,8 @@ public class RNotification : MonoBehaviour {
     public void SendNotification(string notification)
     {
         Notification.text = notification;
-        // Each call starts its own timer, so an earlier timer can clear a newer message before its
-        // full NotifyTime.
+        // Each call restarts the timer, so a newer message is shown for its full NotifyTime.
+        StopAllCoroutines();
         StartCoroutine(NotifyReset());
     }
     

@@ -24,7 +24,7 @@ public class RNotify : MonoBehaviour {
 
         if (Turn180)
         {
-            transform.localRotation = new Quaternion(0, 0, 180, 0);
+            transform.localRotation = Quaternion.Euler(0, 0, 180);
         }
 
         StartCoroutine(StartNotify());

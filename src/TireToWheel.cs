@@ -54,10 +54,10 @@ public class TireToWheel : MonoBehaviour {
 			
 			if(Skid == true){
 				
-				// Each restart of skidding instantiates a new trail; the earlier instance stays
-				// deactivated under this wheel.
+				// Each restart of skidding instantiates a new trail in place of the earlier one.
 				if(AbleSkid == true){
 
+					Destroy (m_SkidTrail.gameObject);
 					m_SkidTrail = Instantiate (SkidTrailPrefab);
 					m_SkidTrail.parent = transform;
 							
