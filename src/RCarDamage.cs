@@ -95,13 +95,13 @@ public class RCarDamage : MonoBehaviour
             // One smoke and one spark clone per contact point, destroyed after 1 s and 0.4 s.
             foreach (ContactPoint contact in info.contacts)
             {
-                GameObject SmokeClone = (GameObject)Instantiate(Smoke, contact.point, Quaternion.identity) as GameObject;
+                GameObject SmokeClone = Instantiate(Smoke, contact.point, Quaternion.identity);
                 Destroy(SmokeClone, 1.0f);
 
             }
             foreach (ContactPoint contact in info.contacts)
             {
-                GameObject SparkClone = (GameObject)Instantiate(Spark, contact.point, Quaternion.identity) as GameObject;
+                GameObject SparkClone = Instantiate(Spark, contact.point, Quaternion.identity);
                 Destroy(SparkClone, 0.4f);
             }
         }
