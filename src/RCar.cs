@@ -188,10 +188,7 @@ public class RCar : MonoBehaviour
             player.transform.position = Vector3.Lerp(player.transform.position, NearDoor.transform.position, dump * Time.deltaTime);
             player.transform.rotation = Quaternion.Lerp(player.transform.rotation, NearDoor.rotation, dump * Time.deltaTime);
 
-            var DistanceInSeconds = (NearDoor.transform.position - player.transform.position).magnitude;
-            // Dividing by 1 leaves the distance unchanged; the value is in world units, not
-            // seconds.
-            var Distance = DistanceInSeconds / 1;
+            var Distance = (NearDoor.transform.position - player.transform.position).magnitude;
             if (Distance <= nearDistance)
             {
                 // GoNear is cleared before Step2 starts so the coroutine is only started once.
@@ -231,8 +228,7 @@ public class RCar : MonoBehaviour
             player.transform.position = Vector3.Lerp(player.transform.position, SitPosition.position, SitDump * Time.deltaTime);
             player.transform.rotation = Quaternion.Lerp(player.transform.rotation, SitPosition.rotation, SitDump * Time.deltaTime);
 
-            var DistanceInSeconds2 = (SitPosition.transform.position - player.transform.position).magnitude;
-            var Distance2 = DistanceInSeconds2 / 1;
+            var Distance2 = (SitPosition.transform.position - player.transform.position).magnitude;
             // Sit is cleared in the same frame Step4 starts, so the seat parenting runs once.
             if (Distance2 <= NearSitDistance)
             {
@@ -259,8 +255,7 @@ public class RCar : MonoBehaviour
             player.transform.position = Vector3.Lerp(player.transform.position, NearDoor.transform.position, dump * Time.deltaTime);
             player.transform.rotation = Quaternion.Lerp(player.transform.rotation, NearDoor.rotation, dump * Time.deltaTime);
 
-            var DistanceInSeconds = (NearDoor.transform.position - player.transform.position).magnitude;
-            var Distance = DistanceInSeconds / 1;
+            var Distance = (NearDoor.transform.position - player.transform.position).magnitude;
             // The door exit uses a fixed 0.125 threshold rather than nearDistance.
             if (Distance <= 0.125f)
             {
