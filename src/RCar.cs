@@ -22,7 +22,7 @@ public class RCar : MonoBehaviour
     BikeCamera bikeCamera;
     Animator _anim;
     CapsuleCollider playerCollider;
-    Rigidbody playerRigibody;
+    Rigidbody playerRigidbody;
     Invector.vCharacterController.vThirdPersonController playerController;
     Invector.vCharacterController.vMeleeCombatInput playerInput;
     Invector.vCharacterController.vActions.vGenericAction playerActions;
@@ -63,8 +63,8 @@ public class RCar : MonoBehaviour
     public Transform RagdollExitPlace;
 
     [Space]
-    Vector3 dgonear;
-    Quaternion rgonear;
+    Vector3 nearDoorLocalPosition;
+    Quaternion nearDoorLocalRotation;
 
     float drag;
     float angulardrag;
@@ -82,7 +82,7 @@ public class RCar : MonoBehaviour
 
         _anim = player.GetComponent<Animator>();
         playerCollider = player.GetComponent<CapsuleCollider>();
-        playerRigibody = player.GetComponent<Rigidbody>();
+        playerRigidbody = player.GetComponent<Rigidbody>();
         playerController = player.GetComponent<Invector.vCharacterController.vThirdPersonController>();
         playerInput = player.GetComponent<Invector.vCharacterController.vMeleeCombatInput>();
         playerActions = player.GetComponent<Invector.vCharacterController.vActions.vGenericAction>();
@@ -94,18 +94,18 @@ public class RCar : MonoBehaviour
 
         // The door marker's local pose is cached so it can be snapped back each frame, keeping it
         // fixed to the car while the player is lerped toward it.
-        rgonear = NearDoor.transform.localRotation;
-        dgonear = NearDoor.transform.localPosition;
+        nearDoorLocalRotation = NearDoor.transform.localRotation;
+        nearDoorLocalPosition = NearDoor.transform.localPosition;
 
         // Original drag values are kept so both exit paths can restore them after the approach
         // raises them to 5.
-        angulardrag = playerRigibody.angularDrag;
-        drag = playerRigibody.drag;
+        angulardrag = playerRigidbody.angularDrag;
+        drag = playerRigidbody.drag;
 
         // In stunt mode the player walks to the car one second after start without pressing Enter.
         if (CullingStuntMode)
         {
-            StartCoroutine(SS());
+            StartCoroutine(StuntModeApproach());
         }
         else
         {
@@ -163,15 +163,15 @@ public class RCar : MonoBehaviour
         // does not fight the scripted movement.
         if (GoNear == true)
         {
-            playerRigibody.angularDrag = 5;
-            playerRigibody.drag = 5;
+            playerRigidbody.angularDrag = 5;
+            playerRigidbody.drag = 5;
 
             for (int i = 0; i < Hips.Length; i++)
             {
                 Hips[i].gameObject.SetActive(false);
             }
             playerCollider.enabled = false;
-            playerRigibody.useGravity = false;
+            playerRigidbody.useGravity = false;
             playerController.enabled = false;
             playerInput.enabled = false;
             playerActions.enabled = false;
@@ -214,13 +214,13 @@ public class RCar : MonoBehaviour
             }
             RadioWheel.volume = 1;
             playerCollider.enabled = false;
-            playerRigibody.useGravity = false;
+            playerRigidbody.useGravity = false;
             playerController.enabled = false;
             playerInput.enabled = false;
             playerActions.enabled = false;
             // All position and rotation axes are frozen so the seated player does not drift with
             // the car's motion.
-            playerRigibody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationZ;
+            playerRigidbody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationZ;
             playerRagdoll.enabled = false;
             playerMelee.enabled = false;
             _anim.Play("SitCar");
@@ -266,8 +266,8 @@ public class RCar : MonoBehaviour
 
         // Restore the door marker every frame, since the player may be parented under the car and
         // lerping can otherwise leave it offset.
-        NearDoor.localPosition = dgonear;
-        NearDoor.localRotation = rgonear;
+        NearDoor.localPosition = nearDoorLocalPosition;
+        NearDoor.localRotation = nearDoorLocalRotation;
     }
 
     void Break()
@@ -278,7 +278,7 @@ public class RCar : MonoBehaviour
     /// <summary>
     /// Delayed automatic approach used by stunt mode.
     /// </summary>
-    IEnumerator SS()
+    IEnumerator StuntModeApproach()
     {
         yield return new WaitForSeconds(1);
         GoNear = true;
@@ -339,15 +339,15 @@ public class RCar : MonoBehaviour
             Hips[i].gameObject.SetActive(true);
         }
         playerCollider.enabled = true;
-        playerRigibody.useGravity = true;
+        playerRigidbody.useGravity = true;
         playerController.enabled = true;
         playerInput.enabled = true;
-        playerRigibody.constraints = RigidbodyConstraints.None;
-        playerRigibody.freezeRotation = true;
+        playerRigidbody.constraints = RigidbodyConstraints.None;
+        playerRigidbody.freezeRotation = true;
         playerActions.enabled = true;
         playerRagdoll.enabled = true;
-        playerRigibody.angularDrag = angulardrag;
-        playerRigibody.drag = drag;
+        playerRigidbody.angularDrag = angulardrag;
+        playerRigidbody.drag = drag;
         playerMelee.enabled = true;
 
         carControll.enabled = false;
@@ -387,15 +387,15 @@ public class RCar : MonoBehaviour
         }
         RadioWheel.volume = 0;
         playerCollider.enabled = true;
-        playerRigibody.useGravity = true;
+        playerRigidbody.useGravity = true;
         playerController.enabled = true;
         playerInput.enabled = true;
-        playerRigibody.constraints = RigidbodyConstraints.None;
-        playerRigibody.freezeRotation = true;
+        playerRigidbody.constraints = RigidbodyConstraints.None;
+        playerRigidbody.freezeRotation = true;
         playerActions.enabled = true;
         playerRagdoll.enabled = true;
-        playerRigibody.angularDrag = angulardrag;
-        playerRigibody.drag = drag;
+        playerRigidbody.angularDrag = angulardrag;
+        playerRigidbody.drag = drag;
         playerMelee.enabled = true;
 
         carControll.enabled = false;
