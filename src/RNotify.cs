@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// alpha reaches 0.
 /// </summary>
 public class RNotify : MonoBehaviour {
-    RFadeCanvas ThisThing;
+    RFadeCanvas ThisFade;
     CanvasGroup ThisGroup;
     public float TimeToDestroy;
     public string Notification;
@@ -17,10 +17,10 @@ public class RNotify : MonoBehaviour {
     public bool Turn180;
 	// Use this for initialization
 	void Start () {
-        ThisThing = GetComponent<RFadeCanvas>();
+        ThisFade = GetComponent<RFadeCanvas>();
         ThisGroup = GetComponent<CanvasGroup>();
 
-        ThisThing.Fade = false;
+        ThisFade.Fade = false;
 
         if (Turn180)
         {
@@ -48,7 +48,7 @@ public class RNotify : MonoBehaviour {
     IEnumerator StartNotify()
     {
         yield return new WaitForSeconds(TimeToDestroy);
-        ThisThing.Fade = true;
+        ThisFade.Fade = true;
         AllowToDestroy = true;
     }
 }
