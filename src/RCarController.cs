@@ -25,16 +25,16 @@ public class RCarController : MonoBehaviour {
     public WheelCollider wheelRL;
     private float norTorque;
     private float norMaxRPM;
-    public bool UseSound = new bool();
-    public bool CarBreak = new bool();
+    public bool UseSound;
+    public bool CarBreak;
 
 
-    public float NitroTorque = new float();
+    public float NitroTorque;
     public CameraFilterPack_Blur_Focus Focus;
     [Header("Break & Gas")]
     public ParticleSystem[] Smoke;
     public AudioSource BrakeAndGasSound;
-    private float SmokeVolume = new float();
+    private float SmokeVolume;
     [Range(0.01f, 100)]
     public float speedBoostChange = 0.1f;
     [Header("Nitro")]
@@ -42,25 +42,25 @@ public class RCarController : MonoBehaviour {
 
     public GameObject Boost;
     [Header("Speed Status")]
-    public float SpeedoFloat = new float();
+    public float SpeedoFloat;
     public Text speedText;
-    public float speed = new float();
-    public float SpeedSmooth = new float();
-    public float rpm = new float();
-    public float carDotProduct = new float();
+    public float speed;
+    public float SpeedSmooth;
+    public float rpm;
+    public float carDotProduct;
     [Header("Light Setup")]
     public GameObject BreakeLights;
     public GameObject BreakeLights2;
     public GameObject HeadLights;
-    public bool HLights = new bool();
-    private float tm = new float();
+    public bool HLights;
+    private float tm;
     [Header("Sound Setup")]
-    private float EngineLL = new float();
+    private float EngineLL;
     public AudioSource EngineIdle;
     public AudioSource engineLoop;
     public AudioSource BoostClip;
     public float EngineSoundSmooth =2;
-    private float EngineFloat = new float();
+    private float EngineFloat;
     /// <summary>
     /// Torque and maxRPM are saved here so braking can restore them.
     /// </summary>
