@@ -39,11 +39,11 @@ public class RDayCycle : MonoBehaviour {
 	/// </summary>
 	IEnumerator DayCycleFrames (float FrameTime) {
 
-		SkyNum = SkyNum += 1;
+		SkyNum += 1;
 		
-		InsanityNum = InsanityNum += 1;
+		InsanityNum += 1;
 
-		SkyColourNum = SkyColourNum += 1;
+		SkyColourNum += 1;
 
 		// Indices wrap to 1, not 0, past the array end, so each array needs at least two entries.
 		if(SkyNum >= SkyBoxFrames.Length){
