@@ -112,15 +112,15 @@ public class RSkinSelector : MonoBehaviour {
 
     public void DelayPause(float Time)
     {
-        StartCoroutine(DT(Time));
+        StartCoroutine(DelayedSlowDown(Time));
     }
 
     /// <summary>
     /// Waits in scaled time, then sets the game to 0.1 speed, not a full pause.
     /// </summary>
-    IEnumerator DT(float Times)
+    IEnumerator DelayedSlowDown(float Times)
     {
         yield return new WaitForSeconds(Times);
-        UnityEngine.Time.timeScale = 0.1f;
+        Time.timeScale = 0.1f;
     }
 }
