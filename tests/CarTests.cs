@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityStandardAssets.Vehicles.Car;
 using Xunit;
 
-// Jobs 9 to 13: entering and leaving the car, driving, car control, damage, death and respawn.
+// Entering and leaving the car, driving, car control, damage, death and respawn.
 public class CarTests : Scene
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 5: launch routing, character creation, main menu, garage, notifications.
+// Launch routing, character creation, main menu, garage, notifications.
 public class MenuTests : Scene
 {
     static string Launch()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 6 and 7: the phone and its cheats.
+// The phone and its cheats.
 public class PhoneTests : Scene
 {
     readonly RPlayer player;

@@ -2,7 +2,7 @@ using Invector.vCharacterController;
 using UnityEngine;
 using Xunit;
 
-// Job 8: the player's extras.
+// The player's extras.
 public class PlayerTests : Scene
 {
     readonly RPlayer player;

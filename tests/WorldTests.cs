@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 14 to 18: stunt-mode start, day cycle, chase cameras, bicycle crash, random sound.
+// Stunt-mode start, day cycle, chase cameras, bicycle crash, random sound.
 public class WorldTests : Scene
 {
     [Fact]
